@@ -105,7 +105,7 @@ public partial class SendDietChngPwdMail : FT.BasePage
                     byte[] deCompressedODInPwd = objDeCompressOdinPwd.UnCompressData(odinpwd);
                     String strDietPassword = Encoding.ASCII.GetString(deCompressedODInPwd);
 
-                    if (Convert.ToString(strDietPassword).Length > 0)
+                    if (strDietPassword.Length > 0)
                     {
                         DataTable dtbl = FT.GenericBL.GenericMethods.GetUserDetails(strUserID, strGroupID);
                         if (dtbl != null && dtbl.Rows.Count > 0)
